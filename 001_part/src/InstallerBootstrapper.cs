@@ -33,12 +33,19 @@ internal static class InstallerBootstrapper
                 using (FileStream destination = File.Create(archive)) source.CopyTo(destination);
                 string extractFolder = Path.Combine(Path.GetTempPath(), "QuateLioPOS_" + Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(extractFolder);
-                // ExtractToDirectory throws if a target file already exists, so it unpacks into a
-                // fresh folder and the copy below overwrites any earlier install.
-                ZipFile.ExtractToDirectory(archive, extractFolder);
-                CopyDirectory(extractFolder, browser.SelectedPath);
-                Directory.Delete(extractFolder, true);
-                File.Delete(archive);
+                try
+                {
+                    // ExtractToDirectory throws if a target file already exists, so it unpacks into a
+                    // fresh folder and the copy below overwrites any earlier install.
+                    ZipFile.ExtractToDirectory(archive, extractFolder);
+                    CopyDirectory(extractFolder, browser.SelectedPath);
+                }
+                finally
+                {
+                    // Removed even when the copy throws, so a failed install leaves no temp files.
+                    Directory.Delete(extractFolder, true);
+                    File.Delete(archive);
+                }
             }
 
             string python = Path.Combine(browser.SelectedPath, "python.exe");
